@@ -1136,7 +1136,7 @@ public class zumagame : MonoBehaviour {
 			// The aim line only locks onto objects on layer 9.
 			if (hitlaser.transform.gameObject.layer == 9) {
 				Target.transform.position = vSetGetVector3(hitlaser.transform.position.x, Target.transform.position.y, hitlaser.transform.position.z);
-				float dist =Vector2.Distance(lineTarget.transform.position, Target.transform.position);
+				float dist =Vector3.Distance(lineTarget.transform.position, Target.transform.position);
 				lineTarget.transform.localScale = vSetGetVector3(lineTarget.transform.localScale.x, dist / 2, lineTarget.transform.localScale.z);
 			}
 		} 
@@ -1316,6 +1316,10 @@ public class zumagame : MonoBehaviour {
     }
 
 	private void init_weapon() {
+		// The power-up buttons come back ready at each level start.
+		for (int i = 0; i < itemUse.Length; i++) {
+			itemUse [i].GetComponent<item> ().initItem ();
+		}
 	}
 	//инициализация проигрыша.
 	public void RepeatGame() {
