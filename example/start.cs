@@ -268,12 +268,12 @@ public class start {
 			Scene.Step ();
 			Input.ReleaseMouse (n [1], n [2]);
 			Scene.Step ();
-		} else if (command == "level" && w.Length == 2) {
+		} else if (command == "level" && w.Length == 2 && n [1] >= 0 && n [1] < zuma.gLevelsContainer.Length) {
 			// What the map's level button does.
 			Global.level_select = (int)n [1];
 			main.next_typegame = 1;
 		} else {
-			return "commands: seed N, frames N, click X Y, level N, show";
+			return string.Format ("commands: seed N, frames N, click X Y, level N (0 to {0}), show", zuma.gLevelsContainer.Length - 1);
 		}
 		return "> " + line.Trim ();
 	}

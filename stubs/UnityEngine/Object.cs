@@ -85,7 +85,6 @@ namespace UnityEngine
 			transform = new Transform { gameObject = this };
 			components.Add(transform);
 		}
-		public GameObject() : this("New Game Object") { }
 
 		internal override bool alive { get { return !destroyed; } }
 		public GameObject gameObject { get { return this; } }

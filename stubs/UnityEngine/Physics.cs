@@ -19,8 +19,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider collider;
-		public Vector2 point;
-		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
@@ -140,7 +138,7 @@ namespace UnityEngine
 				float t = Collider.Box(new Vector3(center.x, center.y, 0), c.Extent(new Vector3(c.size.x, c.size.y, 0)), o, d, 2);
 				if (t >= 0 && t <= best) {
 					best = t;
-					hit = new RaycastHit2D { collider = c, distance = t, point = o + d * t };
+					hit = new RaycastHit2D { collider = c };
 				}
 			}
 			return hit;
