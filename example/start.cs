@@ -135,6 +135,7 @@ public class start {
 		// One container a level, all of one layout; the container turns local z to world up, as
 		// heroposition needs.
 		zuma.gLevelsContainer = new GameObject[Global.levelstar.Length];
+		// line_path's guide points after startzuma, as x, z: rows across the screen above the hero.
 		float[] guide = { 8, 7, 8, 3, -8, 3, -8, -1, 6, -1 };
 		for (int i = 0; i < zuma.gLevelsContainer.Length; i++) {
 			GameObject level = make ("level" + i, screen.transform, 0, 0, 0);
