@@ -268,8 +268,8 @@ public class leveltests {
 		GameObject[] after = chain (s);
 		int at = System.Array.IndexOf (after, ball), moved = System.Array.IndexOf (after, struck);
 		Assert.Equal (1, System.Math.Abs (at - moved));
-		for (int i = System.Math.Min (at, moved); i < before.Length - 1; i++) {
-			if (before [i] && before [i] != struck && i >= at) {
+		for (int i = at; i < before.Length - 1; i++) {
+			if (before [i] && before [i] != struck) {
 				Assert.Same (before [i], after [i + 1]);
 			}
 		}
