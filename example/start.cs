@@ -52,7 +52,7 @@ public class start {
 		camera.AddComponent<Camera> ();
 
 		GameObject menu = make ("menu", null, 0, 0, 0);
-		GameObject screen = make ("levelscreen", null, 0, 0, 0);
+		GameObject screen = make ("level", null, 0, 0, 0);
 		GameObject map = make ("map", null, 0, 0, 0);
 		menu.SetActive (false);
 		map.SetActive (false);
@@ -281,6 +281,11 @@ public class start {
 
 	string show () {
 		StringBuilder s = new StringBuilder ();
+		foreach (GameObject g in main.gameScenaObject) {
+			if (g.activeSelf) {
+				s.AppendFormat ("screen: {0}\n", g.name);
+			}
+		}
 		s.AppendFormat ("state {0}\n", zuma.StateGame);
 		Transform[] ts = zuma.goZonaPath.GetComponentsInChildren<Transform> ();
 		for (int i = 1; i < ts.Length; i++) {
@@ -288,6 +293,9 @@ public class start {
 			if (ball) {
 				s.AppendFormat (CultureInfo.InvariantCulture, "point {0}: {1} {2:F2} {3:F2}\n", i, ball.tag, ball.transform.position.x, ball.transform.position.z);
 			}
+		}
+		foreach (Transform t in zuma.zonaBones.transform) {
+			s.AppendFormat (CultureInfo.InvariantCulture, "{0}: {1:F2} {2:F2}\n", t.name, t.position.x, t.position.z);
 		}
 		foreach (Transform t in zuma.nlo.transform) {
 			if (t.gameObject.layer == 9) {

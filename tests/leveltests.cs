@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -575,5 +576,19 @@ public class leveltests {
 		Assert.Contains ("basket3/numfrukt: 0/10\n", shown);
 		Assert.Contains ("level_open 1, levelstar 0, num_upgrade 0 0 0 0 0, num_score 0", shown);
 		Assert.StartsWith ("commands:", s.run ("jump"));
+		Assert.StartsWith ("screen: level\n", shown);
+
+		// A dropped star is shown where a click picks it up.
+		s.zuma.chanceBonus = 100;
+		s.zuma.DestroySelectSphera (chain (s) [2].transform, 0);
+		Match star = Regex.Match (s.run ("show"), "\nbonus0: (-?[0-9.]+ -?[0-9.]+)\n");
+		Assert.True (star.Success);
+		s.run ("click " + star.Groups [1].Value);
+		Assert.Equal (1, Global.numPickUpStar);
+
+		// What zumagame's map button does.
+		s.main.next_typegame = 2;
+		s.run ("frames 1");
+		Assert.StartsWith ("screen: map\n", s.run ("show"));
 	}
 }

@@ -94,7 +94,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { System.Console.WriteLine(message); }
+		public static void Log(object message) { System.Console.Error.WriteLine(message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
