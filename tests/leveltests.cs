@@ -61,6 +61,24 @@ public class leveltests {
 		}, 3000);
 		return loaded (s);
 	}
+	// Loads a ball for which a chain point, with its neighbours, fits and can be hit: gives the chain
+	// then and that point.
+	static GameObject load (start s, System.Func<GameObject[], int, string, bool> fits, out GameObject[] before, out int at) {
+		GameObject[] balls = null;
+		int i = 0;
+		GameObject ball = load (s, b => {
+			balls = chain (s);
+			for (i = 1; i < balls.Length - 2; i++) {
+				if (fits (balls, i, b.tag) && clear (s, balls [i].transform.position)) {
+					return true;
+				}
+			}
+			return false;
+		});
+		before = balls;
+		at = i;
+		return ball;
+	}
 	// No other chain ball stands in the way from the hero to the target.
 	static bool clear (start s, Vector3 target) {
 		Vector3 hero = s.zuma.nlo.transform.position;
@@ -250,17 +268,9 @@ public class leveltests {
 	public void shot_joins_the_chain_beside_the_ball_it_touches () {
 		start s = open (1, 4);
 		until (() => count (s) > 20, 2000);
-		GameObject[] before = null;
-		int hit = 0;
-		GameObject ball = load (s, b => {
-			before = chain (s);
-			for (hit = 2; hit < before.Length - 1; hit++) {
-				if (before [hit] && before [hit - 1] && before [hit + 1] && before [hit].tag != b.tag && before [hit - 1].tag != b.tag && before [hit + 1].tag != b.tag && clear (s, before [hit].transform.position)) {
-					return true;
-				}
-			}
-			return false;
-		});
+		GameObject[] before;
+		int hit;
+		GameObject ball = load (s, (balls, i, tag) => balls [i] && balls [i - 1] && balls [i + 1] && balls [i].tag != tag && balls [i - 1].tag != tag && balls [i + 1].tag != tag, out before, out hit);
 		GameObject struck = before [hit];
 		click (s, lead (s, chain (s), System.Array.IndexOf (chain (s), struck)));
 		until (() => System.Array.IndexOf (chain (s), ball) > 0, 100);
@@ -281,17 +291,9 @@ public class leveltests {
 	public void three_of_a_colour_burst_into_their_basket_and_score () {
 		start s = open (1, 5);
 		until (() => count (s) > 20, 2000);
-		GameObject[] before = null;
-		int pair = 0;
-		GameObject ball = load (s, b => {
-			before = chain (s);
-			for (pair = 1; pair < before.Length - 2; pair++) {
-				if (before [pair] && before [pair + 1] && before [pair].tag == b.tag && before [pair + 1].tag == b.tag && (!before [pair + 2] || before [pair + 2].tag != b.tag) && before [pair - 1] && before [pair - 1].tag != b.tag && clear (s, before [pair].transform.position)) {
-					return true;
-				}
-			}
-			return false;
-		});
+		GameObject[] before;
+		int pair;
+		GameObject ball = load (s, (balls, i, tag) => balls [i] && balls [i + 1] && balls [i].tag == tag && balls [i + 1].tag == tag && (!balls [i + 2] || balls [i + 2].tag != tag) && balls [i - 1] && balls [i - 1].tag != tag, out before, out pair);
 		int basket = colour (s, ball);
 		click (s, lead (s, before, pair));
 		until (() => burst (s).Count > 0, 200);
