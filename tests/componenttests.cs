@@ -15,14 +15,19 @@ public class componenttests {
 		List<string> calls = new List<string> ();
 		System.Action a = () => calls.Add ("a"), b = () => calls.Add ("b"), c = () => calls.Add ("c");
 		FastAction action = new FastAction ();
+		// A callback that removes itself during Call leaves the later ones their turn.
+		System.Action once = null;
+		once = () => { calls.Add ("once"); action.Remove (once); };
 		action.Add (a);
+		action.Add (once);
 		action.Add (b);
 		action.Add (c);
 		action.Add (a);
 		action.Remove (b);
 		action.Remove (b);
 		action.Call ();
-		Assert.Equal (new[] { "a", "c" }, calls);
+		action.Call ();
+		Assert.Equal (new[] { "a", "once", "c", "a", "c" }, calls);
 	}
 
 	[Fact]
@@ -45,6 +50,10 @@ public class componenttests {
 		SpriteAsset asset = new SpriteAsset ();
 		List<Object> heard = new List<Object> ();
 		System.Action<bool, Object> listener = (changed, obj) => { if (changed) heard.Add (obj); };
+		// A listener that removes itself on hearing leaves the later ones their turn.
+		System.Action<bool, Object> once = null;
+		once = (changed, obj) => TMPro_EventManager.SPRITE_ASSET_PROPERTY_EVENT.Remove (once);
+		TMPro_EventManager.SPRITE_ASSET_PROPERTY_EVENT.Add (once);
 		TMPro_EventManager.SPRITE_ASSET_PROPERTY_EVENT.Add (listener);
 		// As the editor calls it after an Inspector change.
 		typeof(SpriteAsset).GetMethod ("OnValidate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke (asset, null);

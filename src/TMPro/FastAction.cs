@@ -43,11 +43,12 @@ namespace TMPro
             LinkedListNode<Action> current = delegates.First;
             while (current != null)
             {
+                LinkedListNode<Action> next = current.Next;
                 current.Value();
-                // Next is read only after the callback returns. A callback added during Call is
-                // reached in the same pass. A callback that removes itself leaves its node
-                // detached with Next null, so the pass ends there.
-                current = current.Next;
+                // Next is read again after the callback returns, so a callback added during Call
+                // is reached in the same pass. A callback that removes itself leaves its node
+                // detached with Next null, so the pass goes on from the node that followed it.
+                current = current.List != null ? current.Next : next;
             }
         }
     }
@@ -85,8 +86,9 @@ namespace TMPro
             LinkedListNode<Action<A>> current = delegates.First;
             while (current != null)
             {
+                LinkedListNode<Action<A>> next = current.Next;
                 current.Value(a);
-                current = current.Next;
+                current = current.List != null ? current.Next : next;
             }
         }
     }
@@ -124,8 +126,9 @@ namespace TMPro
             LinkedListNode<Action<A, B>> current = delegates.First;
             while (current != null)
             {
+                LinkedListNode<Action<A, B>> next = current.Next;
                 current.Value(a, b);
-                current = current.Next;
+                current = current.List != null ? current.Next : next;
             }
         }
     }
@@ -163,8 +166,9 @@ namespace TMPro
             LinkedListNode<Action<A, B, C>> current = delegates.First;
             while (current != null)
             {
+                LinkedListNode<Action<A, B, C>> next = current.Next;
                 current.Value(a, b, c);
-                current = current.Next;
+                current = current.List != null ? current.Next : next;
             }
         }
     }
