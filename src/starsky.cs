@@ -28,8 +28,8 @@ public class starsky : MonoBehaviour
     void Start()
     {
         size_zona_star = GetComponent<BoxCollider2D>().size;
-        // target.y is the box's bottom edge. target.x has not been assigned yet, so it is zero
-        // during spawning.
+        // target is the box's bottom left corner, so stars spawn over the box.
+        target.x = transform.position.x - size_zona_star.x * 0.5f;
         target.y = transform.position.y - size_zona_star.y * 0.5f;
         GameObject go;
 

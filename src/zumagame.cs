@@ -451,7 +451,7 @@ public class zumagame : MonoBehaviour {
 			// Path points are laid every RadiusX2 along each guide segment, so one point holds
 			// exactly one ball; any leftover shorter than a diameter carries over to the next
 			// segment.
-			while (RadiusX2 < Vector3.Distance(vPrevPoint, tr.position)) {
+			while (counter <= 101 && RadiusX2 < Vector3.Distance(vPrevPoint, tr.position)) {
 				vPrevPoint = Vector3.MoveTowards(vPrevPoint, tr.position, RadiusX2);
 				//обьекты направляющей
 				GameObject g = (GameObject)Instantiate(goPrefabPointPath, vPrevPoint, tr.transform.rotation);
@@ -802,7 +802,7 @@ public class zumagame : MonoBehaviour {
 
 	int numMoveBack(Transform[] ts, int index) {
 		// Returns the first ball after a gap, so only the run touching startBack is pulled back.
-		for (int i = index; i > 1; i--) {
+		for (int i = index; i > 0; i--) {
 			pathpoint p = ts [i].GetComponent<pathpoint> ();
 			if (!p.sphera) {
 				return i+1;

@@ -381,9 +381,16 @@ public class leveltests {
 		}
 	}
 
-	[Fact]
-	public void bonus3_sends_the_chain_back_for_ten_seconds () {
+	// Radius 0.4 puts the points closer than a ball's size, so a ball settles on point 2 before it
+	// shrinks away, with point 1 empty below it.
+	[Theory]
+	[InlineData (1)]
+	[InlineData (0.4f)]
+	public void bonus3_sends_the_chain_back_for_ten_seconds (float radius) {
 		start s = open (1, 9);
+		foreach (GameObject ball in s.zuma.goPrefabZuma) {
+			ball.GetComponent<SphereCollider> ().radius = radius;
+		}
 		until (() => count (s) > 16, 1000);
 		GameObject head = chain (s) [count (s)];
 		int from = System.Array.IndexOf (chain (s), head);
