@@ -92,7 +92,7 @@ public class zumagame : MonoBehaviour {
 	private int CreatStar = 0; //число уже созданных звезд
 	private int statemenulevel = 0; //в уровне какое меню активо
 	private int numStar = 0; //число звезд в коце игры.
-	private float timeBackMovie = 0;  //время движения сфер назад.
+	private float timeBackMove = 0;  //время движения сфер назад.
 	private bool click_bonus = false;
 
 
@@ -385,7 +385,7 @@ public class zumagame : MonoBehaviour {
     		return;
     	}
 		creatSphera(); //создать шар
-		movieSphera(); //передвинуть шар
+		moveSphera(); //передвинуть шар
 		nlo_control(); //управление нло
 		bonus();
 	}
@@ -516,7 +516,7 @@ public class zumagame : MonoBehaviour {
 			scale.localScale = vSetGetVector3(goPrefabZuma [0].transform.localScale.x, goPrefabZuma [0].transform.localScale.y, goPrefabZuma [0].transform.localScale.z);
 		}
 	}
-	void sclaleSpheraDown (Transform scale, float speed) {
+	void scaleSpheraDown (Transform scale, float speed) {
 		if (scale.localScale.x > 0) {
 			scale.localScale = vSetGetVector3(scale.localScale.x-speed, scale.localScale.y-speed, scale.localScale.z-speed);
 		} else {
@@ -934,7 +934,7 @@ public class zumagame : MonoBehaviour {
 		}
 	}
 	//двигаем шары
-	void movieSphera() {
+	void moveSphera() {
 		Transform[] ts = goZonaPath.GetComponentsInChildren<Transform>();
 		int numPath = 1;        //индекс обьекта в пути
 		foreach (Transform children in goZonaPath.transform) { 
@@ -955,7 +955,7 @@ public class zumagame : MonoBehaviour {
 					// Balls moving back shrink near the start and are removed once their scale
 					// hits zero.
 					if (numPath < 3) {
-						sclaleSpheraDown(pt.sphera.transform, addScale);
+						scaleSpheraDown(pt.sphera.transform, addScale);
 						if (pt.sphera.transform.localScale.x == 0) {
 							Destroy (pt.sphera);
 							pt.Init ();
@@ -1008,7 +1008,7 @@ public class zumagame : MonoBehaviour {
 		return false;
 	}
 
-	void createonebonus(GameObject hit, int id_effect, int id_sound, float addy) {
+	void creatBonusEffect(GameObject hit, int id_effect, int id_sound, float addy) {
 		GameObject g = (GameObject)Instantiate (gEffect [id_effect], vSetGetVector3(nlo.transform.position.x, nlo.transform.position.y+addy, nlo.transform.position.z), gEffect [id_effect].transform.rotation);
 		AudioSource.PlayClipAtPoint (Sound [id_sound], goZonaPath.transform.position);
 		DestroyBonus (hit, 3, false);
@@ -1027,16 +1027,16 @@ public class zumagame : MonoBehaviour {
 				if (hit.transform.tag == "bonus") {
 					click_bonus = true;
 					if (hit.transform.name == "bonus5") {
-						createonebonus(hit.transform.gameObject, 7, 9, 0);
+						creatBonusEffect(hit.transform.gameObject, 7, 9, 0);
 						DestoyAllSphera();
 					} else if (hit.transform.name == "bonus4") {
-						createonebonus(hit.transform.gameObject, 6, 9, 2);
+						creatBonusEffect(hit.transform.gameObject, 6, 9, 2);
 						DestoyColorSphera(yesBall.transform);
 					} else if (hit.transform.name == "bonus3") {
-						createonebonus(hit.transform.gameObject, 5, 8, 5.5f);
+						creatBonusEffect(hit.transform.gameObject, 5, 8, 5.5f);
 						setMoveAll (true);
 						backMove = true;
-						timeBackMovie = 0;
+						timeBackMove = 0;
 					} else if (hit.transform.name == "bonus2") {
 						DestroyBonus(hit.transform.gameObject, 3, false);
 						creatFire(4, 7, 3);
@@ -1264,9 +1264,9 @@ public class zumagame : MonoBehaviour {
 		Destroy (g, 5);
 	}
 
- 	void creatFire(int idFire, int idSound, int Radius) { //огонь
+ 	void creatFire(int idFire, int idSound, int radius) { //огонь
 		GameObject g = (GameObject)Instantiate (gEffect[idFire], lineTarget.transform.position, nlo.transform.rotation);
-		g.GetComponent<itemfire>().setfireitem(this.gameObject, Target, Radius);
+		g.GetComponent<itemfire>().setfireitem(this.gameObject, Target, radius);
 		AudioSource.PlayClipAtPoint (Sound[idSound], goZonaPath.transform.position);
 		Destroy (g.gameObject, 2);
 	}
@@ -1278,9 +1278,9 @@ public class zumagame : MonoBehaviour {
 	void deActivateItem() { 
 		// движение сфер назад ограничено по времени
 		if (backMove) {
-			timeBackMovie += Time.deltaTime;
+			timeBackMove += Time.deltaTime;
 			// A back-move bonus lasts 10 seconds, then all balls go forward again.
-			if (timeBackMovie > 10) {
+			if (timeBackMove > 10) {
 				setMoveAll (false);
 				backMove = false;
             } else {
