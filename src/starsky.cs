@@ -58,9 +58,8 @@ public class starsky : MonoBehaviour
 
     void Update()
     {
-        Vector3 targetnew = transform.position;
         // The left edge is recomputed every frame, so the field follows the object.
-        target.x  = targetnew.x - size_zona_star.x * 0.5f;
+        target.x  = transform.position.x - size_zona_star.x * 0.5f;
 
         foreach(Transform go in transform)
         {

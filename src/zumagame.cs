@@ -631,7 +631,7 @@ public class zumagame : MonoBehaviour {
 	}
 
 	void setScoreNum(int add, GameObject position) {
-		GameObject g = (GameObject)Instantiate (scoretxtsphera, vSetGetVector3(position.transform.position.x, position.transform.position.y, position.transform.position.z), scoretxtsphera.transform.rotation);
+		GameObject g = (GameObject)Instantiate (scoretxtsphera, position.transform.position, scoretxtsphera.transform.rotation);
 		g.GetComponent<TextMeshPro> ().text = add.ToString ();
 		g.GetComponent<TextMeshPro> ().color = cColor[GetColor(position)];
 		g.transform.parent = goInter [11].transform;
@@ -692,9 +692,8 @@ public class zumagame : MonoBehaviour {
 			return;
 		}
 		AudioSource.PlayClipAtPoint(Sound[2], goZonaPath.transform.position);
-		// g3 is kept because oneDestroySphera clears the path point; the score text is placed at
-		// this ball.
-		GameObject g = g3;
+		// oneDestroySphera clears the path point, so the score text is placed at g3, read before
+		// it.
 		if (g3) {
 			oneDestroySphera(ts [index].GetComponent<pathpoint> ());
 		}
@@ -718,7 +717,7 @@ public class zumagame : MonoBehaviour {
 			}
 		}
 		// Score is addscore per ball, e.g. 5 times 4 balls gives 20.
-		setScoreNum(addscore*numDestroy, g);
+		setScoreNum(addscore*numDestroy, g3);
 	}
 	//двигаемся
 	void setMove(pathpoint path1,pathpoint path2) {
@@ -969,8 +968,7 @@ public class zumagame : MonoBehaviour {
 					rotateSphera (pt.sphera.transform, addScale*100);
 				}	
 			}
-			numPath 
-				++;
+			numPath++;
 		}
 		moveAllSphera (ts);
 	}
@@ -1202,7 +1200,7 @@ public class zumagame : MonoBehaviour {
 	void DestroyBonus(GameObject goBonus, int id_sound, bool destroyAddBonus) {
 		if (destroyAddBonus == true) {
 			Global.numPickUpStar += 1;
-			Instantiate (gEffect[2], new Vector3 (goBonus.transform.position.x, goBonus.transform.position.y, goBonus.transform.position.z), gEffect[2].transform.rotation);
+			Instantiate (gEffect[2], goBonus.transform.position, gEffect[2].transform.rotation);
 			AudioSource.PlayClipAtPoint (Sound [id_sound], goZonaPath.transform.position);
 			goBonus.transform.parent = goInter [10].transform;
 			goBonus.transform.tag = "Untagged";
