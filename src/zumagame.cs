@@ -450,7 +450,7 @@ public class zumagame : MonoBehaviour {
 		foreach (Transform tr in goZonaLinePath.transform) { 			
 			// Path points are laid every RadiusX2 along each guide segment, so one point holds
 			// exactly one ball; any leftover shorter than a diameter carries over to the next
-			// segment.
+			// segment. The path is capped at 102 points, even if the guide lines are longer.
 			while (counter <= 101 && RadiusX2 < Vector3.Distance(vPrevPoint, tr.position)) {
 				vPrevPoint = Vector3.MoveTowards(vPrevPoint, tr.position, RadiusX2);
 				//обьекты направляющей
@@ -466,10 +466,7 @@ public class zumagame : MonoBehaviour {
 				g = (GameObject)Instantiate(goPrefabDrawPath[Random.Range(0, goPrefabDrawPath.Length)], vSetGetVector3(vPrevPoint.x, vPrevPoint.y - 1.2f, vPrevPoint.z), tr.rotation);
 				g.transform.localScale = vSetGetVector3(g.transform.localScale.x*transform.localScale.x, g.transform.localScale.y*transform.localScale.y, g.transform.localScale.z*transform.localScale.z);
 				g.transform.parent = goZonaRoad.transform;
-				// Caps the path near 102 points, even if the guide lines are longer.
-				if (counter++ > 100) {
-					break;
-				}
+				counter++;
 			}
 		}
 		//линии нужны для построения пути (потом отключаем)
