@@ -31,12 +31,13 @@ namespace UnityEngine
 		public static void Step()
 		{
 			now += Time.deltaTime;
-			foreach (Behaviour b in Behaviours()) {
+			List<Behaviour> behaviours = Behaviours();
+			foreach (Behaviour b in behaviours) {
 				if (b.started || !b.gameObject.activeInHierarchy) continue;
 				b.started = true;
 				Call(b, "Start");
 			}
-			foreach (Behaviour b in Behaviours()) {
+			foreach (Behaviour b in behaviours) {
 				if (b.started && b.gameObject.activeInHierarchy) Call(b, "Update");
 			}
 			List<KeyValuePair<GameObject, double>> due = destroys.FindAll(d => d.Value <= now + 1e-6);
