@@ -114,6 +114,19 @@ public class leveltests {
 		}
 		return balls;
 	}
+	// Wins level 1 by bursting the whole chain once it is long; prepare runs just before the burst.
+	static start win (System.Action prepare) {
+		start s = open (1, 11);
+		// Two balls of each colour fill the baskets.
+		s.zuma.MaxBalls = 8;
+		s.run ("level 1");
+		until (() => count (s) > 16, 1000);
+		prepare ();
+		s.zuma.DestoyAllSphera ();
+		until (() => s.zuma.StateGame == 1, 120);
+		s.run ("frames 1");
+		return s;
+	}
 
 	[Fact]
 	public void level_start_lays_the_path_road_hero_baskets_and_texts () {
@@ -422,15 +435,7 @@ public class leveltests {
 
 	[Fact]
 	public void victory_gives_stars_opens_the_next_level_and_upgrades_then_saves () {
-		start s = open (1, 11);
-		// Two balls of each colour fill the baskets.
-		s.zuma.MaxBalls = 8;
-		s.run ("level 1");
-		until (() => count (s) > 16, 1000);
-		Global.numPickUpStar = 25;
-		s.zuma.DestoyAllSphera ();
-		until (() => s.zuma.StateGame == 1, 120);
-		s.run ("frames 1");
+		start s = win (() => Global.numPickUpStar = 25);
 		Assert.True (s.zuma.goInter [13].activeSelf);
 		Assert.Equal (2, Global.level_open);
 		Assert.Equal (2, Global.levelstar [1]);
@@ -463,16 +468,11 @@ public class leveltests {
 
 	[Fact]
 	public void victory_on_an_older_level_keeps_the_best_stars_and_caps_upgrades () {
-		start s = open (1, 11);
-		s.zuma.MaxBalls = 8;
-		s.run ("level 1");
-		Global.level_open = 5;
-		Global.levelstar [1] = 3;
-		Global.num_upgrade [0] = 100;
-		until (() => count (s) > 16, 1000);
-		s.zuma.DestoyAllSphera ();
-		until (() => s.zuma.StateGame == 1, 120);
-		s.run ("frames 1");
+		start s = win (() => {
+			Global.level_open = 5;
+			Global.levelstar [1] = 3;
+			Global.num_upgrade [0] = 100;
+		});
 		Assert.Equal (5, Global.level_open);
 		Assert.Equal (3, Global.levelstar [1]);
 		s.run ("click 0 -3");
